@@ -129,6 +129,7 @@ public class StageDirector : MonoBehaviour
         GameDirector.pause = false;
 
         StartCoroutine("StartMassage");
+        StartCoroutine("enemymaxhp");
 
         // Stage numbers start at 1, so stage 1 uses background index 0; BGImage needs at least as
         // many entries as the highest stage.
