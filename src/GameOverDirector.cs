@@ -46,7 +46,7 @@ public class GameOverDirector : MonoBehaviour
         // D9 pads to nine digits, so 1234 shows as 000001234.
         scoreText.GetComponent<Text>().text = "SCORE  " + GameDirector.score.ToString("D9");
 
-        HighScore.GetComponent<Text>().text = "HIGH SOCORE　" + highScore.ToString("D9");
+        HighScore.GetComponent<Text>().text = "HIGH SCORE　" + highScore.ToString("D9");
 
         // Only a strictly higher score is saved; a tie leaves both the stored value and the colour
         // unchanged.
