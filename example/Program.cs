@@ -35,7 +35,7 @@ public static class Program
     }
 
     /// <summary>
-    /// Carries out one command and returns what it prints; press and click run one frame.
+    /// Carries out one command and returns what it prints; press and click run their frame.
     /// </summary>
     public static string Do(string[] words)
     {
@@ -59,7 +59,7 @@ public static class Program
                 if (words[0] == "press")
                 {
                     Engine.Press(words[1]);
-                    Engine.Step();
+                    Frame();
                 }
                 else if (words[0] == "hold")
                 {
@@ -102,9 +102,29 @@ public static class Program
         {
             return objectName + " has no button " + methodName + "\n";
         }
-        method.Invoke(script, null);
-        Engine.Step();
+        try
+        {
+            method.Invoke(script, null);
+        }
+        catch (TargetInvocationException e)
+        {
+            return objectName + "." + methodName + " failed: " + e.InnerException.Message + "\n";
+        }
+        Frame();
         return "";
+    }
+
+    /// <summary>
+    /// Runs a frame, and when that frame loads a scene, the new scene's first frame too.
+    /// </summary>
+    static void Frame()
+    {
+        string scene = Engine.SceneName;
+        Engine.Step();
+        if (Engine.SceneName != scene)
+        {
+            Engine.Step();
+        }
     }
 
     /// <summary>
