@@ -44,6 +44,9 @@ public class RunTests
         GameDirector.p1_life = 99;
         GameDirector.stagecount = 2;
         Play.Load("GameScene_01");
+        // Small and at the bottom edge, the player neither shoots a boss down nor meets an item.
+        Engine.Hold("1P_Small");
+        Engine.Axis("1P_Y", -1f);
         TimeUp();
         Assert.Equal("Boss01Controller(Clone)", Assert.Single(Play.Tagged("boss")).name);
         Assert.Equal("bossBGM[0]", Play.Sound());

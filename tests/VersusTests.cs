@@ -150,6 +150,10 @@ public class VersusTests
     public void Items_1_to_5_do_what_the_director_says()
     {
         Match(3, 3, 120);
+        GameObject enemy = Play.Script<VS_EnemyGenerator>("VS_EnemyGenerator").VS_enemyprefab1[0];
+        // No enemy or item comes at random: a hit or a pick-up would change what the items do.
+        Object.Destroy(GameObject.Find("VS_EnemyGenerator"));
+        Object.Destroy(GameObject.Find("VS_ItemGenerator"));
         Use(ref GameDirector.p1_item_01);
         Assert.True(GameDirector.p1_shotup);
         Assert.InRange(Play.Fill("p1_item_01"), 0.99f, 1f);
@@ -167,7 +171,7 @@ public class VersusTests
 
         Use(ref GameDirector.p1_item_04);
         Assert.True(GameDirector.p1_invincible);
-        Play.Spawn(Play.Script<VS_EnemyGenerator>("VS_EnemyGenerator").VS_enemyprefab1[0], P1.transform.position.x, P1.transform.position.y);
+        Play.Spawn(enemy, P1.transform.position.x, P1.transform.position.y);
         Play.Wait(4.8f);
         Assert.Equal(3, GameDirector.p1_life);
         Play.Wait(0.3f);
