@@ -172,9 +172,8 @@ public class Boss01Controller : MonoBehaviour
 
             Destroy(other.gameObject);
 
-            // This checks for exact zero, so if shotpower is larger than the remaining HP the boss
-            // does not die.
-            if (EnemyHp == 0)
+            // The hit that takes HP to zero or below kills, and only that one.
+            if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
             {
                 stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
 

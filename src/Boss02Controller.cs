@@ -151,8 +151,8 @@ public class Boss02Controller : MonoBehaviour
             
             Destroy(other.gameObject);
 
-            // Death is checked with == 0, so the HP has to reach exactly zero.
-            if (EnemyHp == 0)
+            // The hit that takes HP to zero or below kills, and only that one.
+            if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
             {
                 stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
 

@@ -106,8 +106,8 @@ public class Boss03_Controller : MonoBehaviour
 
             Destroy(other.gameObject);
 
-            // Death needs HP to be exactly zero, so overshooting past zero leaves the boss alive.
-            if (EnemyHp == 0)
+            // The hit that takes HP to zero or below kills, and only that one.
+            if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
             {
                 stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
 

@@ -174,8 +174,8 @@ public class Boss04_Controller : MonoBehaviour
 
             Destroy(other.gameObject);
 
-            // HP has to land exactly on zero for the boss to be defeated.
-            if (EnemyHp == 0)
+            // The hit that takes HP to zero or below kills, and only that one.
+            if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
             {
                 stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
 

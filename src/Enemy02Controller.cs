@@ -85,8 +85,8 @@ public class Enemy02Controller : MonoBehaviour
                 // Damage scales with shotpower in single player but is fixed at 1 in versus mode.
                 EnemyHp-=GameDirector.shotpower;
                 Destroy(other.gameObject);
-                // Kill triggers only on exactly zero HP; overshoot below zero leaves it alive.
-                if (EnemyHp == 0)
+                // The hit that takes HP to zero or below kills, and only that one.
+                if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
                 {
                     stagedirector.gameObject.GetComponent<StageDirector>().enemygekiha(EnemyScore);
                     GameDirector.instance.PlayOneShotSE(EnemyExplosionSE01);

@@ -113,7 +113,7 @@ public class Enemy03Controller : MonoBehaviour
                 // always deal 1.
                 EnemyHp -= GameDirector.shotpower;
                 Destroy(other.gameObject);
-                if (EnemyHp == 0)
+                if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
                 {
                     stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
 

@@ -135,7 +135,7 @@ public class Enemy04Controller : MonoBehaviour
             // Single-player damage uses the shared shot power; versus bullets deal 1.
             EnemyHp -= GameDirector.shotpower;
             Destroy(other.gameObject);
-            if (EnemyHp == 0)
+            if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
             {
                             stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
 

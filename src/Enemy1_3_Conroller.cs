@@ -74,9 +74,8 @@ public class Enemy1_3_Conroller : MonoBehaviour
 
                 Destroy(other.gameObject);
 
-                // HP must reach exactly 0; if shotpower is more than the remaining HP, it drops
-                // below zero and this never fires.
-                if (EnemyHp == 0)
+                // The hit that takes HP to zero or below kills, and only that one.
+                if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
                 {
                     stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
 

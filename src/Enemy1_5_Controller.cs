@@ -50,9 +50,8 @@ public class Enemy1_5_Controller : MonoBehaviour
                 GameDirector.instance.PlayOneShotSE(EnemyHitSE);
                 EnemyHp -= GameDirector.shotpower;
                 Destroy(other.gameObject);
-                // Death is checked with == 0, so a hit that takes HP below zero leaves the enemy
-                // alive and later hits never reach zero.
-                if (EnemyHp == 0)
+                // The hit that takes HP to zero or below kills, and only that one.
+                if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
                 {
                     stagedirector.gameObject.GetComponent<StageDirector>().enemygekiha(EnemyScore);
                     GameDirector.instance.PlayOneShotSE(EnemyExplosionSE);

@@ -69,9 +69,8 @@ public class Enemy2_3_Controller : MonoBehaviour
             GameDirector.instance.PlayOneShotSE(EnemyHitSE);
             EnemyHp -= GameDirector.shotpower;
             Destroy(other.gameObject);
-            // Equality test: HP overshooting below zero from a large shotpower never triggers the
-            // kill.
-            if (EnemyHp == 0)
+            // The hit that takes HP to zero or below kills, and only that one.
+            if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
             {
                 stagedirector.gameObject.GetComponent<StageDirector>().enemygekiha(EnemyScore);
                 GameDirector.instance.PlayOneShotSE(EnemyExplosionSE);

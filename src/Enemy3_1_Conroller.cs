@@ -40,8 +40,8 @@ public class Enemy3_1_Conroller : MonoBehaviour
             GameDirector.instance.PlayOneShotSE(EnemyHitSE);
             EnemyHp -= GameDirector.shotpower;
             Destroy(other.gameObject);
-            // Kill happens only when HP lands exactly on zero.
-            if (EnemyHp == 0)
+            // The hit that takes HP to zero or below kills, and only that one.
+            if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
             {
                 stagedirector.gameObject.GetComponent<StageDirector>().enemygekiha(EnemyScore);
                 GameDirector.instance.PlayOneShotSE(EnemyExplosionSE);

@@ -98,7 +98,7 @@ public class Enemy3_2_Conroller : MonoBehaviour
                 GameDirector.instance.PlayOneShotSE(EnemyHitSE);
                 EnemyHp -= GameDirector.shotpower;
                 Destroy(other.gameObject);
-                if (EnemyHp == 0)
+                if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
                 {
                     stagedirector.gameObject.GetComponent<StageDirector>().enemygekiha(EnemyScore);
                     GameDirector.instance.PlayOneShotSE(EnemyExplosionSE);

@@ -49,9 +49,8 @@ public class Enemy4_4_Controller : MonoBehaviour
                 GameDirector.instance.PlayOneShotSE(EnemyHitSE);
                 EnemyHp -= GameDirector.shotpower;
                 Destroy(other.gameObject);
-                // Equality check means overshoot below zero leaves the enemy indestructible by
-                // further hits.
-                if (EnemyHp == 0)
+                // The hit that takes HP to zero or below kills, and only that one.
+                if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
                 {
                     stagedirector.gameObject.GetComponent<StageDirector>().enemygekiha(EnemyScore);
                     GameDirector.instance.PlayOneShotSE(EnemyExplosionSE);

@@ -99,8 +99,8 @@ public class Enemy4_5_Controller : MonoBehaviour
                 GameDirector.instance.PlayOneShotSE(EnemyHitSE);
                 EnemyHp-=GameDirector.shotpower;
                 Destroy(other.gameObject);
-                // Kill needs HP to hit exactly zero.
-                if (EnemyHp == 0)
+                // The hit that takes HP to zero or below kills, and only that one.
+                if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
                 {
                     stagedirector.gameObject.GetComponent<StageDirector>().enemygekiha(EnemyScore);
                     GameDirector.instance.PlayOneShotSE(EnemyExplosionSE01);

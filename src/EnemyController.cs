@@ -90,7 +90,7 @@ public class EnemyController : MonoBehaviour
                 // Shot power sets single-player damage; versus hits are fixed at 1.
                 EnemyHp -= GameDirector.shotpower;
                 Destroy(other.gameObject);
-                if (EnemyHp == 0)
+                if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
                 {
                     stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
 

@@ -63,6 +63,32 @@ public class RunTests
         Assert.Equal("StageClearScene", Engine.SceneName);
     }
 
+    [Fact]
+    public void With_shot_power_2_an_enemy_and_a_boss_of_odd_HP_die_and_score_once()
+    {
+        Play.NewRun();
+        GameDirector.shotpower = 2;
+        Engine.Hold("1P_Small");
+        Engine.Axis("1P_Y", -1f);
+        TimeUp();
+        GameObject boss = Assert.Single(Play.Tagged("boss"));
+        GameObject enemy = Play.Spawn(Play.Script<EnemyGenerator>("EnemyGenerator").m_enemyprefab1[0], 0f, -2f);
+        GameObject shot = GameObject.Find("p1_Player").GetComponent<PlayerController>().p1_shotPrefab.gameObject;
+        int score = GameDirector.score;
+        for (int frame = 0; frame < 5; frame++)
+        {
+            foreach (GameObject target in new[] { boss, enemy })
+            {
+                Play.Spawn(shot, target.transform.position.x, target.transform.position.y);
+                Play.Spawn(shot, target.transform.position.x, target.transform.position.y);
+            }
+            Engine.Step();
+        }
+        Assert.DoesNotContain(boss, Engine.Live);
+        Assert.DoesNotContain(enemy, Engine.Live);
+        Assert.Equal(score + 100 + 100, GameDirector.score);
+    }
+
     static void ClearStage4()
     {
         Play.NewRun();
