@@ -208,7 +208,12 @@ public class StageTests
         Play.Wait(2f);
         Assert.Equal(2, GameDirector.enemytype);
         Assert.Single(Play.Tagged("item"));
-        Assert.Contains(Play.Tagged("enemybullet"), go => go.GetComponent<apple_Controller>() != null);
+        GameObject apple = Assert.Single(Play.Tagged("enemybullet"), go => go.GetComponent<apple_Controller>() != null);
+        float y = apple.transform.position.y;
+        Engine.Step();
+        Assert.True(apple.transform.position.y < y);
+        Play.Wait(1.5f);
+        Assert.DoesNotContain(apple, Engine.Live);
     }
 
     [Fact]

@@ -1,5 +1,5 @@
-// A stand-in for the Unity engine: sound, sprites, animation, colliders and the camera. Nothing is drawn
-// or heard; each keeps the state that the scripts set.
+// A stand-in for the Unity engine: sound, sprites, animation, colliders, falling bodies and the camera. Nothing
+// is drawn or heard; each keeps the state that the scripts set.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -56,6 +56,16 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public float radius = 0.5f;
+    }
+
+    /// <summary>
+    /// A body that falls: its velocity grows by 9.81 × gravityScale a second of scaled game time, and each
+    /// frame moves it by that velocity before the triggers.
+    /// </summary>
+    public class Rigidbody2D : Component
+    {
+        public float gravityScale = 1f;
+        internal float fallSpeed;
     }
 
     /// <summary>
