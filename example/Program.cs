@@ -47,7 +47,12 @@ public static class Program
                 {
                     return "usage: wait SECONDS\n";
                 }
-                Engine.Run(number);
+                int frames = (int)Math.Round(number / Engine.FrameSeconds);
+                Engine.Run((frames - 1) * Engine.FrameSeconds);
+                if (frames > 0)
+                {
+                    Frame();
+                }
                 return "";
             case "press":
             case "hold":
@@ -128,8 +133,8 @@ public static class Program
     }
 
     /// <summary>
-    /// The scene, the clip the GameDirector plays, then each active text and each active, enabled image's
-    /// fill.
+    /// The scene, the clip the GameDirector plays and the window, then each active text, each active, enabled
+    /// image's sprite and fill, and each drawn object that the main camera sees.
     /// </summary>
     public static string Show()
     {
@@ -137,6 +142,7 @@ public static class Program
         AudioClip clip = GameDirector.instance.GetComponent<AudioSource>().clip;
         screen.Append("scene: " + Engine.SceneName + "\n");
         screen.Append("sound: " + (clip == null ? "" : clip.name) + "\n");
+        screen.Append("screen: " + Screen.width + "×" + Screen.height + (Screen.fullScreen ? ", full screen" : "") + "\n");
         foreach (GameObject go in Engine.Live.Where(go => go.activeSelf))
         {
             Text text = go.GetComponent<Text>();
@@ -147,9 +153,34 @@ public static class Program
             }
             if (image != null && image.enabled)
             {
-                screen.Append(go.name + ": " + image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + "\n");
+                screen.Append(go.name + ": " + (image.sprite == null ? "" : image.sprite.name + " ") + Two(image.fillAmount) + "\n");
             }
         }
+        Camera camera = Camera.main;
+        if (camera == null)
+        {
+            return screen.ToString();
+        }
+        Rect view = camera.rect;
+        Vector3 low = camera.ScreenToWorldPoint(new Vector3(view.x * Screen.width, view.y * Screen.height, 0f));
+        Vector3 high = camera.ScreenToWorldPoint(new Vector3((view.x + view.width) * Screen.width, (view.y + view.height) * Screen.height, 0f));
+        foreach (GameObject go in Engine.Live.Where(go => go.activeSelf))
+        {
+            SpriteRenderer drawn = go.GetComponent<SpriteRenderer>();
+            Vector3 at = go.transform.position;
+            if (drawn == null || at.x < low.x || at.x > high.x || at.y < low.y || at.y > high.y)
+            {
+                continue;
+            }
+            screen.Append(go.name + ": at " + Two(at.x) + ", " + Two(at.y));
+            screen.Append((drawn.sprite == null ? "" : ", " + drawn.sprite.name) + (go.transform.localScale.x == 1f ? "" : ", size " + Two(go.transform.localScale.x)));
+            screen.Append((drawn.color.a < 1f ? ", half-transparent" : "") + "\n");
+        }
         return screen.ToString();
+    }
+
+    static string Two(float value)
+    {
+        return value.ToString("0.00", CultureInfo.InvariantCulture);
     }
 }
