@@ -21,6 +21,15 @@ public class RunTests
     }
 
     /// <summary>
+    /// Small and at the bottom edge, the player neither shoots a boss down nor meets an item.
+    /// </summary>
+    static void StandAside()
+    {
+        Engine.Hold("1P_Small");
+        Engine.Axis("1P_Y", -1f);
+    }
+
+    /// <summary>
     /// Shoots each boss down with player bullets.
     /// </summary>
     static void BeatTheBosses()
@@ -44,9 +53,7 @@ public class RunTests
         GameDirector.p1_life = 99;
         GameDirector.stagecount = 2;
         Play.Load("GameScene_01");
-        // Small and at the bottom edge, the player neither shoots a boss down nor meets an item.
-        Engine.Hold("1P_Small");
-        Engine.Axis("1P_Y", -1f);
+        StandAside();
         TimeUp();
         Assert.Equal("Boss01Controller(Clone)", Assert.Single(Play.Tagged("boss")).name);
         Assert.Equal("bossBGM[0]", Play.Sound());
@@ -68,8 +75,7 @@ public class RunTests
     {
         Play.NewRun();
         GameDirector.shotpower = 2;
-        Engine.Hold("1P_Small");
-        Engine.Axis("1P_Y", -1f);
+        StandAside();
         TimeUp();
         GameObject boss = Assert.Single(Play.Tagged("boss"));
         GameObject enemy = Play.Spawn(Play.Script<EnemyGenerator>("EnemyGenerator").m_enemyprefab1[0], 0f, -2f);
