@@ -114,7 +114,8 @@ public class StageDirector : MonoBehaviour
 
         // Per-stage state is reset on every load, whether or not this is a fresh run.
         GameDirector.timer = 120;
-        GameDirector.enemymaxhp = 0;
+        // Each loop cleared keeps its +2 on top of the stage's own rise.
+        GameDirector.enemymaxhp = 2 * (GameDirector.stagecount - 1);
         GameDirector.enemytype = 1;
 
         GameDirector.instance.PlaySE(bgm01);
@@ -333,16 +334,16 @@ public class StageDirector : MonoBehaviour
 
         yield return new WaitForSeconds(2);
 
+        // bosscount counts the bosses not yet beaten, those still to come too; bossclear counts it
+        // down and acts only when it reaches zero.
+        GameDirector.bosscount = GameDirector.stagecount;
         for (int i = 0; i < GameDirector.stagecount; i++)
         {
             GameObject boss = m_bossprefab[GameDirector.stage - 1];
-            Instantiate(boss);
+            boss = Instantiate(boss);
 
             float posY = 5.7f;
             boss.transform.position = new Vector3(posY, 0, 0);
-            // bosscount counts living bosses; bossclear counts it down and acts only when it
-            // reaches zero.
-            GameDirector.bosscount++;
 
             yield return new WaitForSeconds(3);
         }

@@ -46,8 +46,10 @@ public class RunTests
         Assert.Empty(Play.Tagged("boss"));
     }
 
-    [Fact]
-    public void The_last_boss_down_clears_the_stage()
+    /// <summary>
+    /// A stage of the second loop, where two bosses come, up to the first boss.
+    /// </summary>
+    static void TwoBosses()
     {
         Play.NewRun();
         GameDirector.p1_life = 99;
@@ -55,6 +57,12 @@ public class RunTests
         Play.Load("GameScene_01");
         StandAside();
         TimeUp();
+    }
+
+    [Fact]
+    public void The_last_boss_down_clears_the_stage()
+    {
+        TwoBosses();
         Assert.Equal("Boss01Controller(Clone)", Assert.Single(Play.Tagged("boss")).name);
         Assert.Equal("bossBGM[0]", Play.Sound());
         Play.Wait(3f);
@@ -68,6 +76,24 @@ public class RunTests
         Assert.Equal("STAGE CLEAR", Play.Text("otherText"));
         Play.Wait(2f);
         Assert.Equal("StageClearScene", Engine.SceneName);
+    }
+
+    [Fact]
+    public void A_boss_shot_down_before_the_next_one_comes_does_not_clear_the_stage()
+    {
+        TwoBosses();
+        GameObject first = Assert.Single(Play.Tagged("boss"));
+        GameObject shot = GameObject.Find("p1_Player").GetComponent<PlayerController>().p1_shotPrefab.gameObject;
+        for (int frame = 0; frame < 50 && Engine.Live.Contains(first); frame++)
+        {
+            Play.Spawn(shot, first.transform.position.x, first.transform.position.y);
+            Engine.Step();
+        }
+        Assert.DoesNotContain(first, Engine.Live);
+        Play.Wait(3f);
+        Assert.Single(Play.Tagged("boss"));
+        Assert.Equal(1, GameDirector.bosscount);
+        Assert.False(GameDirector.gameoverflag);
     }
 
     [Fact]
@@ -123,6 +149,7 @@ public class RunTests
         Engine.Step();
         Assert.Equal(1, GameDirector.stage);
         Assert.Equal("STAGE 01", Play.Text("otherText"));
+        Assert.Equal(2, GameDirector.enemymaxhp);
     }
 
     [Fact]
