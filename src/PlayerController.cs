@@ -40,6 +40,8 @@ public class PlayerController : MonoBehaviour
     float p1_shotInterval; //弾の発射間隔
                                    //AZUMA用変数
     bool azuma;
+    // How many of the hit, bomb and dodge invincibilities are running; the last one to end clears it.
+    int invincibleCount;
 
     // Use this for initialization
     void Start() //初期化処理
@@ -273,10 +275,11 @@ public class PlayerController : MonoBehaviour
     IEnumerator PlayerInvincible()
     {
         sr.color = new Color(1, 1, 1, 0.5f); //プレイヤーキャラを半透明にする　Color(赤＋、緑＋、青＋、透明度)
+        invincibleCount++;
         // Invincibility lasts 2 seconds of scaled game time; the half-transparent sprite marks it.
         yield return new WaitForSeconds(2.0f); //2秒
         sr.color = new Color(1, 1, 1, 1); //プレイヤーキャラの透明度を元に戻す
-        GameDirector.p1_invincible = false; //無敵状態解除
+        GameDirector.p1_invincible = --invincibleCount > 0; //無敵状態解除
     }
 
     /// <summary>
@@ -321,12 +324,11 @@ public class PlayerController : MonoBehaviour
         p1_shotCount = 36;
         p1_shotInterval = 0.1f;
         GameDirector.p1_invincible = true; //無敵状態へ変更
+        invincibleCount++;
         // For bombtime seconds the player fires 36 shots in a full circle every 0.1 seconds and
         // cannot take damage.
         yield return new WaitForSeconds(GameDirector.bombtime);
-        // This clears invincibility unconditionally, so it also ends any post-hit invincibility
-        // still running.
-        GameDirector.p1_invincible = false; //無敵状態解除
+        GameDirector.p1_invincible = --invincibleCount > 0; //無敵状態解除
         azuma = false;
         // azuma must be false before this call, or the bomb's volley would stay in place.
         p1_BulletTypeChange();
@@ -336,12 +338,13 @@ public class PlayerController : MonoBehaviour
     {
         GameDirector.p1_escape = true;
         GameDirector.p1_invincible = true; //無敵状態へ変更
+        invincibleCount++;
         animator.SetBool("escape", true);
         GameDirector.instance.PlayOneShotSE(escapevoice);//声
         // The dodge grants 0.3 seconds of invincibility and then has a 2-second cooldown, so it
         // can be used about every 2.3 seconds.
         yield return new WaitForSeconds(0.3f);
-        GameDirector.p1_invincible = false; //無敵状態解除
+        GameDirector.p1_invincible = --invincibleCount > 0; //無敵状態解除
         animator.SetBool("escape", false);
         yield return new WaitForSeconds(2f);//再使用可能までの時間
         GameDirector.p1_escape = false;

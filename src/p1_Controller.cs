@@ -40,6 +40,8 @@ public class p1_Controller : MonoBehaviour
 
     private SpriteRenderer p1_sr;
     private Animator animator;
+    // How many of the hit, bomb and dodge invincibilities are running; the last one to end clears it.
+    private int invincibleCount;
 
     void Start()
     {
@@ -346,10 +348,10 @@ public class p1_Controller : MonoBehaviour
         p1_shotCount = 36;
         p1_shotInterval = 0.1f;
         GameDirector.p1_invincible = true;
+        invincibleCount++;
 
         yield return new WaitForSeconds(1.5f);
-        // Clears invincibility whatever else set it, which can end a post-hit invincibility early.
-        GameDirector.p1_invincible = false;
+        GameDirector.p1_invincible = --invincibleCount > 0;
         p1_shotChange();
     }
 
@@ -359,12 +361,14 @@ public class p1_Controller : MonoBehaviour
     IEnumerator p1_Escape()
     {
         GameDirector.p1_invincible = true;
+        invincibleCount++;
         animator.SetBool("escape", true);
 
         GameDirector.instance.PlayOneShotSE(escapevoice);
         yield return new WaitForSeconds(0.3f);
         animator.SetBool("escape", false);
-        GameDirector.p1_invincible = false;
+        // A muteki item used during the dodge keeps its own invincibility.
+        GameDirector.p1_invincible = --invincibleCount > 0 || GameDirector.p1_mutekiitem;
 
         yield return new WaitForSeconds(2f);
         GameDirector.p1_escape = false;
@@ -377,15 +381,17 @@ public class p1_Controller : MonoBehaviour
     IEnumerator PlayerInvincible()
     {
         p1_sr.color = new Color(1, 1, 1, 0.5f);
+        invincibleCount++;
         yield return new WaitForSeconds(2f);
         //2秒待つ処理
+        invincibleCount--;
 
         if (!GameDirector.p1_mutekiitem)
         {
             //アルファ値を1に直す
             p1_sr.color = new Color(1, 1, 1, 1f);
 
-            GameDirector.p1_invincible = false;
+            GameDirector.p1_invincible = invincibleCount > 0;
 
         }
     }

@@ -39,6 +39,8 @@ public class p2_Controller : MonoBehaviour
 
     private SpriteRenderer p2_sr;
     private Animator animator;
+    // How many of the hit, bomb and dodge invincibilities are running; the last one to end clears it.
+    private int invincibleCount;
 
     void Start()
     {
@@ -333,10 +335,10 @@ public class p2_Controller : MonoBehaviour
         p2_shotCount = 36;
         p2_shotInterval = 0.1f;
         GameDirector.p2_invincible = true;
+        invincibleCount++;
 
         yield return new WaitForSeconds(1.5f);
-        // Clears invincibility unconditionally, even if a hit or dodge had also set it.
-        GameDirector.p2_invincible = false;
+        GameDirector.p2_invincible = --invincibleCount > 0;
         p2_shotChange();
     }
     /// <summary>
@@ -345,11 +347,13 @@ public class p2_Controller : MonoBehaviour
     IEnumerator p2_Escape()
     {
         GameDirector.p2_invincible = true;
+        invincibleCount++;
         animator.SetBool("escape", true);
 
         GameDirector.instance.PlayOneShotSE(escapevoice);
         yield return new WaitForSeconds(0.3f);
-        GameDirector.p2_invincible = false;
+        // A muteki item used during the dodge keeps its own invincibility.
+        GameDirector.p2_invincible = --invincibleCount > 0 || GameDirector.p2_mutekiitem;
         animator.SetBool("escape", false);
 
         yield return new WaitForSeconds(2f);
@@ -362,15 +366,17 @@ public class p2_Controller : MonoBehaviour
     IEnumerator PlayerInvincible()
     {
         p2_sr.color = new Color(1, 1, 1, 0.5f);
+        invincibleCount++;
         yield return new WaitForSeconds(2f);
         //2秒待つ処理
+        invincibleCount--;
 
         if (!GameDirector.p2_mutekiitem)
         {
             //アルファ値を1に直す
             p2_sr.color = new Color(1, 1, 1, 1f);
 
-            GameDirector.p2_invincible = false;
+            GameDirector.p2_invincible = invincibleCount > 0;
         }
     }
 }

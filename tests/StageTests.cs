@@ -142,7 +142,19 @@ public class StageTests
         Play.Spawn(enemy, Player.transform.position.x, Player.transform.position.y);
         Engine.Step();
         Assert.Equal(4, GameDirector.p1_life);
-        Play.Wait(2.1f);
+
+        // A dodge, then a bomb near the end of the two seconds, ends neither safety early.
+        Engine.Press("1P_Escape");
+        Play.Wait(0.4f);
+        Assert.True(GameDirector.p1_invincible);
+        Play.Wait(1.3f);
+        Play.Spawn(Play.Script<ItemGenerator>("ItemGenerator").Item03Prefab, Player.transform.position.x, Player.transform.position.y);
+        Engine.Hold("1P_Action");
+        Play.Wait(0.4f);
+        Assert.False(GameDirector.p1_bomb);
+        Assert.True(GameDirector.p1_invincible);
+        Engine.Release("1P_Action");
+        Play.Wait(0.4f);
         Play.Spawn(enemy, Player.transform.position.x, Player.transform.position.y);
         Engine.Step();
         Assert.Equal(3, GameDirector.p1_life);

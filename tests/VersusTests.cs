@@ -109,6 +109,13 @@ public class VersusTests
         Play.Spawn(enemy, P2.transform.position.x, P2.transform.position.y);
         Engine.Step();
         Assert.Equal((3, 2), (GameDirector.p1_life, GameDirector.p2_life));
+        Play.Spawn(enemy, P1.transform.position.x, P1.transform.position.y);
+        Engine.Step();
+        // A dodge inside the two seconds after a hit does not end the safety early.
+        Engine.Press("1P_Escape");
+        Engine.Press("2P_Escape");
+        Play.Wait(0.4f);
+        Assert.True(GameDirector.p1_invincible && GameDirector.p2_invincible);
 
         Program.Do(new[] { "press", "start" });
         Assert.True(GameObject.Find("pauseUI").activeSelf);
