@@ -203,9 +203,7 @@ public class Boss01Controller : MonoBehaviour
             yield return new WaitForSeconds(random_time);
 
             GameObject enemy = Boss01Enemy;
-            // The prefab's position is set after it is instantiated, so the moved transform
-            // belongs to the prefab and not to the new copy.
-            Instantiate(enemy);
+            enemy = Instantiate(enemy);
 
 
             // 画面の右上と右下のY座標範囲内

@@ -214,9 +214,7 @@ public class Boss02Controller : MonoBehaviour
             // 配列 Enemies からランダムに選んで取得する
             int index = Random.Range(0, Boss02Enemy.Length);
             GameObject enemy = Boss02Enemy[index];
-            // The position below is set on the prefab, so it affects the next spawn and not this
-            // copy.
-            Instantiate(enemy);
+            enemy = Instantiate(enemy);
 
 
             // 画面の右上と右下のY座標範囲内

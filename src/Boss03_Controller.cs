@@ -162,7 +162,7 @@ public class Boss03_Controller : MonoBehaviour
             // 配列 Enemies からランダムに選んで取得する
             int index = Random.Range(0, Boss03Enemy.Length);
             GameObject enemy = Boss03Enemy[index];
-            Instantiate(enemy);
+            enemy = Instantiate(enemy);
 
 
             // 画面の右上と右下のY座標範囲内
@@ -195,13 +195,11 @@ public class Boss03_Controller : MonoBehaviour
                 // 発射
                 yield return new WaitForSeconds(0.5f);
 
-                // The position below is set on the prefab after it is copied, so it applies to the
-                // next copy.
-                Instantiate(boss3_hissatsu);
+                GameObject hissatsu = Instantiate(boss3_hissatsu);
 
                 // These are integer arguments, so x is a whole number from -8 to 6.
                 float random_range = Random.Range(-8, 7);
-                boss3_hissatsu.transform.position = new Vector3(random_range, -10f, 0);
+                hissatsu.transform.position = new Vector3(random_range, -10f, 0);
             }
         }
     }
@@ -216,10 +214,9 @@ public class Boss03_Controller : MonoBehaviour
 
             // The first drop comes after 5 seconds, then every 3 to 6 whole seconds.
             time = Random.Range(3, 7);
-            Instantiate(apple);
+            GameObject item = Instantiate(apple);
             float appler = Random.Range(-8, 7);
-            // Setting the prefab position means this drop uses the x value from the previous pass.
-            apple.transform.position = new Vector3(appler, 4.5f, 0);
+            item.transform.position = new Vector3(appler, 4.5f, 0);
             GameDirector.instance.PlayOneShotSE(applese);
         }
     }

@@ -238,13 +238,11 @@ public class Boss04_Controller : MonoBehaviour
         {
             yield return new WaitForSeconds(0.5f);
 
-            // The copy uses the prefab's previous position; the line below moves the prefab
-            // itself.
-            Instantiate(tsurara);
+            GameObject icicle = Instantiate(tsurara);
 
             // Integer Range, so x is a whole value from -8 to 6.
             float random_range = Random.Range(-8, 7);
-            tsurara.transform.position = new Vector3(random_range, 4.5f, 0);
+            icicle.transform.position = new Vector3(random_range, 4.5f, 0);
         }
     }
 
@@ -261,9 +259,7 @@ public class Boss04_Controller : MonoBehaviour
             // 配列 Enemies からランダムに選んで取得する
             int index = Random.Range(0, Boss04Enemy.Length);
             GameObject enemy = Boss04Enemy[index];
-            // The position is set on the prefab after it is copied, so it applies to the next
-            // spawn.
-            Instantiate(enemy);
+            enemy = Instantiate(enemy);
 
 
             // 画面の右上と右下のY座標範囲内

@@ -53,8 +53,7 @@ public class Enemy3_2_Conroller : MonoBehaviour
             }
 
             e_shotTimer = 0;
-            // With range 360 and count 10 the angles run -180 to 180 in steps of 40, so the first
-            // and last bullets share a direction and the ring shows 9 distinct lines.
+            // With range 360 and count 10 the angles run -180 to 144 in steps of 36: ten lines.
             ShootNWay(0, e_shotAngleRange, e_shotSpeed, e_shotCount);
         }
 
@@ -73,8 +72,7 @@ public class Enemy3_2_Conroller : MonoBehaviour
         {
             for (int i = 0; i < count; i++)
             {
-                // Division by count-1 is safe here because this branch requires count > 1.
-                float angle = angleBase + angleRange * ((float)i / (count - 1) - 0.5f);
+                float angle = angleBase + angleRange * ((float)i / count - 0.5f);
                 EnemyBullet01Controller item = Instantiate(e_shotPrefab, localPosition, localRotation);
                 item.Init(angle, speed);
             }
