@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -96,29 +97,36 @@ public class RunTests
         Assert.False(GameDirector.gameoverflag);
     }
 
+    static int EnemyScore(GameObject enemy)
+    {
+        MonoBehaviour script = enemy.GetComponent<MonoBehaviour>();
+        return (int)script.GetType().GetField("EnemyScore", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(script);
+    }
+
     [Fact]
-    public void With_shot_power_2_an_enemy_and_a_boss_of_odd_HP_die_and_score_once()
+    public void With_bought_shot_power_every_enemy_and_boss_dies_and_scores_once()
     {
         Play.NewRun();
-        GameDirector.shotpower = 2;
-        StandAside();
-        TimeUp();
-        GameObject boss = Assert.Single(Play.Tagged("boss"));
-        GameObject enemy = Play.Spawn(Play.Script<EnemyGenerator>("EnemyGenerator").m_enemyprefab1[0], 0f, -2f);
+        // Above every HP (200 at most), so the first bullet takes it below zero; the second must not kill again.
+        GameDirector.shotpower = 1000;
+        EnemyGenerator generator = Play.Script<EnemyGenerator>("EnemyGenerator");
+        StageDirector director = Play.Script<StageDirector>("StageDirector");
+        GameObject[] bosses = (GameObject[])typeof(StageDirector).GetField("m_bossprefab", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(director);
+        GameObject[] targets = generator.m_enemyprefab1.Concat(generator.m_enemyprefab2).Concat(generator.m_enemyprefab3)
+            .Concat(generator.m_enemyprefab4).Distinct().Concat(bosses)
+            .Select((prefab, i) => Play.Spawn(prefab, 10f, -3.5f + i * 0.5f)).ToArray();
+        Assert.Equal(15, targets.Length);
+        int score = GameDirector.score + targets.Sum(EnemyScore);
         GameObject shot = GameObject.Find("p1_Player").GetComponent<PlayerController>().p1_shotPrefab.gameObject;
-        int score = GameDirector.score;
-        for (int frame = 0; frame < 5; frame++)
+        Engine.Step();
+        foreach (GameObject target in targets)
         {
-            foreach (GameObject target in new[] { boss, enemy })
-            {
-                Play.Spawn(shot, target.transform.position.x, target.transform.position.y);
-                Play.Spawn(shot, target.transform.position.x, target.transform.position.y);
-            }
-            Engine.Step();
+            Play.Spawn(shot, target.transform.position.x, target.transform.position.y);
+            Play.Spawn(shot, target.transform.position.x, target.transform.position.y);
         }
-        Assert.DoesNotContain(boss, Engine.Live);
-        Assert.DoesNotContain(enemy, Engine.Live);
-        Assert.Equal(score + 100 + 100, GameDirector.score);
+        Engine.Step();
+        Assert.DoesNotContain(targets, Engine.Live.Contains);
+        Assert.Equal(score, GameDirector.score);
     }
 
     static void ClearStage4()
