@@ -138,17 +138,16 @@ public class EnemyGenerator : MonoBehaviour
 
     private IEnumerator stage3_apple()
     {
-        int a = 10;
+        int time = 10;
         while (GameDirector.timer > 0)
         {
-            yield return new WaitForSeconds(a);
+            yield return new WaitForSeconds(time);
             // After the first 10 s, integer Range gives gaps of 5 to 10 s between apples.
-            a = Random.Range(5,11);
+            time = Random.Range(5,11);
             GameObject item = Instantiate(apple);
-            // Despite its name this is the x position, an integer from -8 to 6. Apples enter at y
-            // 4.5.
-            float py = Random.Range(-8, 7);
-            item.transform.position = new Vector3(py, 4.5f, 0);
+            // An integer x from -8 to 6. Apples enter at y 4.5.
+            float posx = Random.Range(-8, 7);
+            item.transform.position = new Vector3(posx, 4.5f, 0);
             GameDirector.instance.PlayOneShotSE(applese);
         }
     }

@@ -342,8 +342,8 @@ public class StageDirector : MonoBehaviour
             GameObject boss = m_bossprefab[GameDirector.stage - 1];
             boss = Instantiate(boss);
 
-            float posY = 5.7f;
-            boss.transform.position = new Vector3(posY, 0, 0);
+            float posX = 5.7f;
+            boss.transform.position = new Vector3(posX, 0, 0);
 
             yield return new WaitForSeconds(3);
         }

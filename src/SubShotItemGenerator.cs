@@ -25,10 +25,9 @@ public class SubShotItemGenerator : MonoBehaviour
 
             span = Random.Range(30f, 60f);
             GameObject item1 = Instantiate(Item01Prefab) as GameObject;
-            float posx = Random.Range(-3.5f, 4.5f);
-            // The random value is used as the y position; x is fixed at 10, to the right of the
-            // play area.
-            item1.transform.position = new Vector3(10, posx, 0);
+            float posy = Random.Range(-3.5f, 4.5f);
+            // x is fixed at 10, to the right of the play area.
+            item1.transform.position = new Vector3(10, posy, 0);
         }
     }
 }

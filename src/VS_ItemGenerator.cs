@@ -52,13 +52,13 @@ public class VS_ItemGenerator : MonoBehaviour
             VS_item01_span = UnityEngine.Random.Range(10f, 20f);
 
             // アイテムの生成
-            GameObject prefab = Instantiate(VS_Item01Prefab);
+            GameObject item = Instantiate(VS_Item01Prefab);
 
             // ランダムでy座標を決める
             float p = UnityEngine.Random.Range(-3.5f, 3.5f);
 
             // 画面右(x=10)からランダム(p)で出現(y)
-            prefab.transform.position = new Vector3(10, p, 0);
+            item.transform.position = new Vector3(10, p, 0);
         }
     }
     IEnumerator VS_item02Generator()
@@ -72,13 +72,13 @@ public class VS_ItemGenerator : MonoBehaviour
             VS_item02_span = UnityEngine.Random.Range(60f, 180f);
 
             // アイテムの生成
-            GameObject prefab = Instantiate(VS_Item02Prefab);
+            GameObject item = Instantiate(VS_Item02Prefab);
 
             // ランダムでy座標を決める
             float p = UnityEngine.Random.Range(-3.5f, 3.5f);
 
             // 画面右(x=10)からランダム(p)で出現(y)
-            prefab.transform.position = new Vector3(10, p, 0);
+            item.transform.position = new Vector3(10, p, 0);
         }
     }
 
@@ -94,13 +94,13 @@ public class VS_ItemGenerator : MonoBehaviour
             p1_itembox_span = UnityEngine.Random.Range(20f, 30f);
 
             // アイテムボックスの生成
-            GameObject prefab = Instantiate(p1_itembox);
+            GameObject item = Instantiate(p1_itembox);
 
             // ランダムでy座標を決める
             float p = UnityEngine.Random.Range(-3.5f, 3.5f);
 
             // 画面右(x=10)からランダム(p)で出現(y)
-            prefab.transform.position = new Vector3(10, p, 0);
+            item.transform.position = new Vector3(10, p, 0);
         }
     }
 
@@ -116,13 +116,13 @@ public class VS_ItemGenerator : MonoBehaviour
             p2_itembox_span = UnityEngine.Random.Range(20f, 30f);
 
             // アイテムボックスの生成
-            GameObject prefab = Instantiate(p2_itembox);
+            GameObject item = Instantiate(p2_itembox);
 
             // ランダムでy座標を決める
             float p = UnityEngine.Random.Range(-3.5f, 3.5f);
 
             // 画面右(x=10)からランダム(p)で出現(y)
-            prefab.transform.position = new Vector3(10, p, 0);
+            item.transform.position = new Vector3(10, p, 0);
         }
     }
 }

@@ -172,15 +172,15 @@ public class p2_Controller : MonoBehaviour
                 float angle = angleBase + angleRange * (((float)i / (float)(count - 1)) - 0.5f);    //弾の発射角
 
                 //弾クラスを生成
-                BulletController component = Instantiate(p2_shotPrefab, muzzlePos, muzzleRot);
-                component.Init(angle, speed);
+                BulletController shot = Instantiate(p2_shotPrefab, muzzlePos, muzzleRot);
+                shot.Init(angle, speed);
             }
         }
         else if (count == 1)  //Countが1なら単発弾を実行
         {
             //弾クラスを生成
-            BulletController component = Instantiate(p2_shotPrefab, muzzlePos, muzzleRot);
-            component.Init(angleBase, speed);
+            BulletController shot = Instantiate(p2_shotPrefab, muzzlePos, muzzleRot);
+            shot.Init(angleBase, speed);
         }
     }
     void OnTriggerEnter2D(Collider2D other)
