@@ -213,7 +213,7 @@ public class Enemy03Controller : MonoBehaviour
             {
                 // Bullets are spaced evenly across angleRange and centred on angleBase; count 3
                 // with range 30 gives -15, 0 and 15 degrees.
-                float angle = angleBase + angleRange * (((float)i / (float)(count - 1)) - 0.5f);
+                float angle = angleBase + angleRange * (((float)i / (count - 1)) - 0.5f);
 
                 EnemyBullet01Controller e = Instantiate(e_shotPrefab, pos, rot);
                 e.Init(angle, speed);

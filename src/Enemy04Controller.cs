@@ -112,7 +112,7 @@ public class Enemy04Controller : MonoBehaviour
             {
                 // Angles are evenly spaced and centred on angleBase; count 5 with range 40 gives
                 // -20, -10, 0, 10 and 20.
-                float angle = angleBase + angleRange * (((float)i / (float)(count - 1)) - 0.5f);
+                float angle = angleBase + angleRange * (((float)i / (count - 1)) - 0.5f);
 
                 EnemyBullet01Controller e = Instantiate(e_shotPrefab, pos, rot);
                 e.Init(angle, speed);

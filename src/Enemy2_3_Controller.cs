@@ -72,7 +72,7 @@ public class Enemy2_3_Controller : MonoBehaviour
             // The hit that takes HP to zero or below kills, and only that one.
             if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
             {
-                stagedirector.gameObject.GetComponent<StageDirector>().enemygekiha(EnemyScore);
+                stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
                 GameDirector.instance.PlayOneShotSE(EnemyExplosionSE);
                 Instantiate(explosionPrefab, transform.position, Quaternion.identity);
                 Destroy(gameObject);

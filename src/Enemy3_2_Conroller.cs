@@ -98,7 +98,7 @@ public class Enemy3_2_Conroller : MonoBehaviour
                 Destroy(other.gameObject);
                 if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
                 {
-                    stagedirector.gameObject.GetComponent<StageDirector>().enemygekiha(EnemyScore);
+                    stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
                     GameDirector.instance.PlayOneShotSE(EnemyExplosionSE);
                     Instantiate(explosionPrefab, transform.position, Quaternion.identity);
                     Destroy(gameObject);

@@ -102,7 +102,7 @@ public class Enemy4_5_Controller : MonoBehaviour
                 // The hit that takes HP to zero or below kills, and only that one.
                 if (EnemyHp <= 0 && EnemyHp + GameDirector.shotpower > 0)
                 {
-                    stagedirector.gameObject.GetComponent<StageDirector>().enemygekiha(EnemyScore);
+                    stagedirector.GetComponent<StageDirector>().enemygekiha(EnemyScore);
                     GameDirector.instance.PlayOneShotSE(EnemyExplosionSE01);
                     Instantiate(explosionPrefab, transform.position, Quaternion.identity);
                     Destroy(gameObject);

@@ -24,7 +24,7 @@ public class SubShotItemGenerator : MonoBehaviour
             delta = 0f;
 
             span = Random.Range(30f, 60f);
-            GameObject item1 = Instantiate(Item01Prefab) as GameObject;
+            GameObject item1 = Instantiate(Item01Prefab);
             float posy = Random.Range(-3.5f, 4.5f);
             // x is fixed at 10, to the right of the play area.
             item1.transform.position = new Vector3(10, posy, 0);

@@ -19,7 +19,7 @@ public class VS_SubShotController : MonoBehaviour
     void FixedUpdate()
     {
         // （0, 速さ * １フレームの時間, 0）
-        transform.Translate(0, (float)speed * Time.deltaTime, 0);
+        transform.Translate(0, speed * Time.deltaTime, 0);
 
         // 時間経過で弾を加速
         speed *= 1.045f;

@@ -180,7 +180,7 @@ public class p1_Controller : MonoBehaviour
                 // i/(count-1) runs from 0 to 1, so the first and last bullets sit at the two
                 // edges. With range 360 those edges are the same direction, so with 36 bullets two
                 // of them overlap.
-                float angle = angleBase + angleRange * (((float)i / (float)(count - 1)) - 0.5f);    //弾の発射角
+                float angle = angleBase + angleRange * (((float)i / (count - 1)) - 0.5f);    //弾の発射角
 
                 //弾クラスを生成
                 BulletController shot = Instantiate(p1_shotPrefab, muzzlePos, muzzleRot);

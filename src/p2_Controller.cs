@@ -169,7 +169,7 @@ public class p2_Controller : MonoBehaviour
             {
                 // The ends of the range are both included. At 360 degrees the first and last of 36
                 // bullets share a direction.
-                float angle = angleBase + angleRange * (((float)i / (float)(count - 1)) - 0.5f);    //弾の発射角
+                float angle = angleBase + angleRange * (((float)i / (count - 1)) - 0.5f);    //弾の発射角
 
                 //弾クラスを生成
                 BulletController shot = Instantiate(p2_shotPrefab, muzzlePos, muzzleRot);

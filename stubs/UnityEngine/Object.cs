@@ -85,8 +85,6 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeSelf { get { return active; } }
 
         internal IEnumerable<Component> Components { get { return components; } }
