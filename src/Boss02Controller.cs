@@ -160,7 +160,7 @@ public class Boss02Controller : MonoBehaviour
                 GameDirector.instance.PlayOneShotSE(EnemyExplosionSE01);
 
                 // 爆発のAnimationを出現 
-                GameObject _explosion = Instantiate(explosionPrefab, transform.position, Quaternion.identity);
+                Instantiate(explosionPrefab, transform.position, Quaternion.identity);
 
 
                 Destroy(gameObject);

@@ -83,7 +83,7 @@ public class Enemy1_3_Conroller : MonoBehaviour
                     GameDirector.instance.PlayOneShotSE(EnemyExplosionSE01);
 
                     // 爆発のAnimationを出現 
-                    GameObject _explosion = Instantiate(explosionPrefab, transform.position, Quaternion.identity);
+                    Instantiate(explosionPrefab, transform.position, Quaternion.identity);
 
 
                     Destroy(gameObject);
@@ -109,7 +109,7 @@ public class Enemy1_3_Conroller : MonoBehaviour
                     GameDirector.instance.PlayOneShotSE(EnemyExplosionSE01);
 
                     // 爆発のAnimationを出現 
-                    GameObject _explosion = Instantiate(explosionPrefab, transform.position, Quaternion.identity);
+                    Instantiate(explosionPrefab, transform.position, Quaternion.identity);
                     GameDirector.p1_score += EnemyScore;
 
                     Destroy(gameObject);
@@ -130,7 +130,7 @@ public class Enemy1_3_Conroller : MonoBehaviour
                     GameDirector.instance.PlayOneShotSE(EnemyExplosionSE01);
 
                     // 爆発のAnimationを出現 
-                    GameObject _explosion = Instantiate(explosionPrefab, transform.position, Quaternion.identity);
+                    Instantiate(explosionPrefab, transform.position, Quaternion.identity);
                     GameDirector.p2_score += EnemyScore;
 
                     Destroy(gameObject);

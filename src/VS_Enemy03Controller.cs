@@ -127,7 +127,7 @@ public class VS_Enemy03Controller : MonoBehaviour
                 int num = UnityEngine.Random.Range(0, EnemyExplosionSE.Length);
                 GameDirector.instance.PlayOneShotSE(EnemyExplosionSE[num]);                            // 爆発SEを鳴らす
 
-                GameObject e = Instantiate(explosionPrefab, this.transform.position, Quaternion.identity);   // 敵が撃破されたらPrefabに登録された爆発のエフェクトを出現させる
+                Instantiate(explosionPrefab, this.transform.position, Quaternion.identity);   // 敵が撃破されたらPrefabに登録された爆発のエフェクトを出現させる
 
                 GameDirector.p1_score = GameDirector.p1_score + EnemyScore;                                         // １Pに加算させるスコアの設定
 
@@ -152,7 +152,7 @@ public class VS_Enemy03Controller : MonoBehaviour
                 int num = UnityEngine.Random.Range(0, EnemyExplosionSE.Length);
                 GameDirector.instance.PlayOneShotSE(EnemyExplosionSE[num]);                            // 爆発SEを鳴らす
 
-                GameObject e = Instantiate(explosionPrefab, this.transform.position, Quaternion.identity);   // 敵が撃破されたらPrefabに登録された爆発のエフェクトを出現させる
+                Instantiate(explosionPrefab, this.transform.position, Quaternion.identity);   // 敵が撃破されたらPrefabに登録された爆発のエフェクトを出現させる
 
                 GameDirector.p2_score = GameDirector.p2_score + EnemyScore;                                         // ２Pに加算させるスコアの設定
 

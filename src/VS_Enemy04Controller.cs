@@ -147,7 +147,7 @@ public class VS_Enemy04Controller : MonoBehaviour
             {
                 GameDirector.instance.PlayOneShotSE(EnemyExplosionSE01);                            // 爆発SEを鳴らす
 
-                GameObject e = Instantiate(explosionPrefab, this.transform.position, Quaternion.identity);   // 敵が撃破されたらPrefabに登録された爆発のエフェクトを出現させる
+                Instantiate(explosionPrefab, this.transform.position, Quaternion.identity);   // 敵が撃破されたらPrefabに登録された爆発のエフェクトを出現させる
 
                 GameDirector.p1_score = GameDirector.p1_score + EnemyScore;                                         // １Pに加算させるスコアの設定
 
@@ -170,7 +170,7 @@ public class VS_Enemy04Controller : MonoBehaviour
             {
                 GameDirector.instance.PlayOneShotSE(EnemyExplosionSE01);                            // 爆発SEを鳴らす
 
-                GameObject e = Instantiate(explosionPrefab, this.transform.position, Quaternion.identity);   // 敵が撃破されたらPrefabに登録された爆発のエフェクトを出現させる
+                Instantiate(explosionPrefab, this.transform.position, Quaternion.identity);   // 敵が撃破されたらPrefabに登録された爆発のエフェクトを出現させる
 
                 GameDirector.p2_score = GameDirector.p2_score + EnemyScore;                                         // ２Pに加算させるスコアの設定
 
