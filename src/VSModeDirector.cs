@@ -166,8 +166,7 @@ public class VSModeDirector : MonoBehaviour
             p1_item01_Gauge.GetComponent<Image>().fillAmount -= 0.075f * Time.deltaTime;
             if (p1_item01_Gauge.GetComponent<Image>().fillAmount <= 0.0f){
                 GameDirector.p1_shotup = false;
-                // Called after shotup is cleared, so the controller presumably reads the flag to
-                // pick the normal shot.
+                // Called after shotup is cleared, so p1_shotChange picks the normal shot.
                 p1_player.GetComponent<p1_Controller>().p1_shotChange();
             }
         }
